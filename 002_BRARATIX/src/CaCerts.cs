@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using System.Text;
+using System.Security.Cryptography.X509Certificates;
+
+namespace BRARATIX
+{
+    public static partial class CaCerts
+    {
+        /// <summary>
+        /// Every list starts null rather than empty, so callers must check for null before
+        /// enumerating one that has not been assigned.
+        /// </summary>
+        public static List<X509Certificate2> ProdRoots = null;
+        public static List<X509Certificate2> ProdIntermediateCerts = null;
+        public static List<X509Certificate2> TestRoots = null;
+        public static List<X509Certificate2> TestIntermediateCerts = null;
+        public static List<X509Certificate2> DevRoots = null;
+        public static List<X509Certificate2> DevIntermediatesCerts = null;
+        public static List<X509Certificate2> TsaServerCertificates = null;
+        public static List<X509Certificate2> TsaVerificationCertificates = null;
+        public static List<X509Certificate2> OtherVerificationCertificates = null;
+        public static List<X509Certificate2> TestTsaServerCertificates = null;
+        public static List<X509Certificate2> TestTsaVerificationCertificates = null;
+        public static List<X509Certificate2> TestOtherVerificationCertificates = null;
+
+
+        /// <summary>
+        /// Encoding.Default is the machine's ANSI code page on .NET Framework. PEM text is plain
+        /// ASCII, so the bytes come out the same on any such page. A malformed or empty string
+        /// makes the constructor throw CryptographicException.
+        /// </summary>
+        private static X509Certificate2 create(string pem)
+        {
+            // X509Certificate2 有自行識別PEM格式的功能，因此不用做特別設定
+            return new X509Certificate2(System.Text.Encoding.Default.GetBytes(pem));
+        }
+    }
+}
