@@ -94,7 +94,7 @@ namespace ValleTra
         }
 
         /// <inheritdoc />
-        public async Task<IDialogManager.UpdateProgress> ShowProgressDialogAsync(string title, double minVal, double maxVal, object icon, string message, Action onLoaded = null)
+        public Task<IDialogManager.UpdateProgress> ShowProgressDialogAsync(string title, double minVal, double maxVal, object icon, string message, Action onLoaded = null)
         {
             HideLongRunningDialog();
 
@@ -108,13 +108,13 @@ namespace ValleTra
             if (onLoaded is not null) pd.Loaded += (s, e) => onLoaded();
             IsDialogOpen = true;
 
-            // The update delegate is returned only after ShowAsync completes, that is after the
-            // dialog has closed; progress can still be reported from onLoaded while it is open.
-            await pd.ShowAsync();
+            // The dialog is shown without waiting for it to close, so the update delegate comes back
+            // while it is open.
+            _ = pd.ShowAsync();
 
             // The lambda captures this dialog instance, so calls after a later dialog replaces it
             // update the old, closed dialog and not the new one.
-            return (v) => pd.UpdateProgress(v);
+            return Task.FromResult<IDialogManager.UpdateProgress>((v) => pd.UpdateProgress(v));
         }
 
         /// <inheritdoc />
@@ -297,11 +297,8 @@ namespace ValleTra
         {
             var cd = CreateDialog();
 
-            // inputName is passed for both the second and third constructor arguments, so the name
-            // also fills the slot given to the title elsewhere; the title parameter is not used
-            // here.
             var view = new SimpleInputDialog(
-                    cd, inputName, inputName, inputPlaceholder, confirmButtonText,
+                    cd, title, inputName, inputPlaceholder, confirmButtonText,
                     declineButtonText, onInputTextChanged, message.ToStyleableStringArray()
                 );
 

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using ModernWpf.Controls;
+using ValleTra.Utils;
 
 namespace ValleTra.Dialogs
 {
@@ -68,6 +70,7 @@ namespace ValleTra.Dialogs
     /// weight) or (text, decorations) tuples convert implicitly, so callers can mix them in one
     /// params list.
     /// </summary>
+    [TypeConverter(typeof(StyleableStringConverter))]
     public class StyleableString
     {
         public string Text { get; }

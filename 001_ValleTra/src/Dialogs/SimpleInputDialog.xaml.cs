@@ -1,8 +1,11 @@
+using ValleTra.Abstractions.Dialogs;
 using ModernWpf.Controls;
 using ModernWpf.Controls.Primitives;
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Documents;
 using System.Windows.Input;
 
 namespace ValleTra.Dialogs
@@ -35,6 +38,16 @@ namespace ValleTra.Dialogs
             // Focus is set on Loaded because the box cannot take focus before it is in the visual
             // tree.
             this.Loaded += SimpleInputDialog_Loaded;
+        }
+
+        /// <summary>
+        /// The message is built from styled pieces, each one its own Run.
+        /// </summary>
+        public SimpleInputDialog(ContentDialog cd, string header, string inputName, string inputPlaceholder, string buttonOkText, string buttonCancelText, IDialogManager.OnInputTextChanged onInputTextChanged, params StyleableString[] message)
+            : this(cd, header, "", inputName, inputPlaceholder, buttonOkText, buttonCancelText,
+                  onInputTextChanged is null ? null : new Func<TextBox, TextCompositionEventArgs, bool>(onInputTextChanged))
+        {
+            Text.Inlines.AddRange(message.Select(x => (Run)x));
         }
 
         private void SimpleInputDialog_Loaded(object sender, RoutedEventArgs e)
