@@ -1,6 +1,5 @@
 using ValleTra;
 using BRARATIX.Commands;
-using BRARATIX.ProgressRuns;
 using BRARATIX.Views;
 using System;
 using System.Collections.Generic;
@@ -14,7 +13,6 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Input;
 using System.Windows.Media;
-using static ValleTra.CommonAppCode;
 
 namespace BRARATIX.ViewModels
 {

@@ -1,6 +1,5 @@
 using BRARATIX.ViewModels;
 using ModernWpf.Controls;
-using ModernWpf.Markup;
 using System;
 using System.Windows;
 using System.Windows.Controls;
