@@ -7,8 +7,8 @@ namespace BRARATIX
     public static partial class CaCerts
     {
         /// <summary>
-        /// Every list starts null rather than empty, so callers must check for null before
-        /// enumerating one that has not been assigned.
+        /// Every list starts null and is assigned by the static constructor from the bundled PEM
+        /// text in CaCerts.Pem.cs.
         /// </summary>
         public static List<X509Certificate2> ProdRoots = null;
         public static List<X509Certificate2> ProdIntermediateCerts = null;
@@ -23,6 +23,21 @@ namespace BRARATIX
         public static List<X509Certificate2> TestTsaVerificationCertificates = null;
         public static List<X509Certificate2> TestOtherVerificationCertificates = null;
 
+        static CaCerts()
+        {
+            ProdRoots = new List<X509Certificate2> { create(RootCa2016), create(RootCa2022) };
+            ProdIntermediateCerts = new List<X509Certificate2> { create(QualifiedCa2016), create(QualifiedCa2022) };
+            TestRoots = new List<X509Certificate2> { create(TestRootCa2022) };
+            TestIntermediateCerts = new List<X509Certificate2> { create(TestQualifiedCa2022) };
+            DevRoots = new List<X509Certificate2> { create(DevRootCa) };
+            DevIntermediatesCerts = new List<X509Certificate2> { create(DevCa) };
+            TsaServerCertificates = new List<X509Certificate2> { create(Tsa2022) };
+            TsaVerificationCertificates = new List<X509Certificate2> { create(TsaVerification2022) };
+            OtherVerificationCertificates = new List<X509Certificate2> { create(OcspResponder2022) };
+            TestTsaServerCertificates = new List<X509Certificate2> { create(TestTsa2022) };
+            TestTsaVerificationCertificates = new List<X509Certificate2> { create(TestTsaVerification2022) };
+            TestOtherVerificationCertificates = new List<X509Certificate2> { create(TestOcspResponder2022) };
+        }
 
         /// <summary>
         /// Encoding.Default is the machine's ANSI code page on .NET Framework. PEM text is plain
