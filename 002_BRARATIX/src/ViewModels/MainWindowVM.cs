@@ -122,11 +122,13 @@ namespace BRARATIX.ViewModels
 
             try
             {
-                // The size is saved before the state changes so that normalWindow restores the
-                // pre-maximize size. The position is not saved here; DragMove and WindowLoaded
-                // keep it.
+                // The size is saved before the window is sized to the working area so that
+                // normalWindow restores the pre-maximize size. The position is not saved here;
+                // DragMove and WindowLoaded keep it. WindowState stays Normal, as StateChangedEvent
+                // turns Maximized back.
                 getCurrentWindowSize();
-                mw.WindowState = WindowState.Maximized;
+                mw.Width = screen.WorkingArea.Width / dpi;
+                mw.Height = screen.WorkingArea.Height / dpi;
             }
             catch (Exception) { }
 
