@@ -20,7 +20,11 @@ public class SnackBarManager
     static SnackBarManager()
     {
         _snackBarQueue = new Queue<SnackBarSettings>();
-        _snackBar = new SnackBarBase();
+        // The bar's look, SnackBar_Background and SnackBar_RadioButton live in its own resources, so
+        // they resolve in whichever window it is shown.
+        var resources = (ResourceDictionary)Application.LoadComponent(
+            new Uri("/ValleTra;component/CustomControls/SnackBarResources.xaml", UriKind.Relative));
+        _snackBar = new SnackBarBase { Resources = resources, Style = (Style)resources["SnackBarBaseStyle"] };
     }
 
     /// <summary>

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace ValleTra.Example
+{
+    public partial class App : Application
+    {
+    }
+}
