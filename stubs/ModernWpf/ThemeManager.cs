@@ -1,5 +1,8 @@
-// Stand-in for the ModernWpfUI package's ThemeManager: keeps the chosen theme, which the stand-in's
-// plain WPF controls do not recolour for.
+// Stand-in for the ModernWpfUI package's ThemeManager: keeps the chosen theme and gives the
+// application's windows a dark or light background and text through the system colour keys.
+using System.Windows;
+using System.Windows.Media;
+
 namespace ModernWpf
 {
     public enum ApplicationTheme
@@ -10,9 +13,22 @@ namespace ModernWpf
 
     public class ThemeManager
     {
+        private ApplicationTheme applicationTheme;
+
         public static ThemeManager Current { get; } = new ThemeManager();
 
-        public ApplicationTheme ApplicationTheme { get; set; }
+        public ApplicationTheme ApplicationTheme
+        {
+            get => applicationTheme;
+            set
+            {
+                applicationTheme = value;
+                var dark = value == ApplicationTheme.Dark;
+                var resources = Application.Current.Resources;
+                resources[SystemColors.WindowBrushKey] = dark ? new SolidColorBrush(Color.FromRgb(0x20, 0x20, 0x20)) : SystemColors.WindowBrush;
+                resources[SystemColors.WindowTextBrushKey] = dark ? Brushes.White : SystemColors.WindowTextBrush;
+            }
+        }
 
         public ApplicationTheme ActualApplicationTheme => ApplicationTheme;
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
@@ -85,6 +86,15 @@ namespace BRARATIX.Tests
             Assert.All(lists, list => Assert.NotEmpty(list));
             Assert.Contains(CaCerts.ProdRoots, c => c.Subject.Contains("2022"));
             Assert.Contains(CaCerts.ProdIntermediateCerts, c => c.Subject.Contains("2022"));
+
+            // The pages find an environment's certificates by their issuers' names.
+            void issuedBy(List<X509Certificate2> certs, List<X509Certificate2> issuers) =>
+                Assert.Equal(certs.Count, X509Utils.FilterForDORTELORCerts(new X509Certificate2Collection(certs.ToArray()), issuers).Count);
+            issuedBy(CaCerts.ProdIntermediateCerts, CaCerts.ProdRoots);
+            issuedBy(CaCerts.TestIntermediateCerts, CaCerts.TestRoots);
+            issuedBy(CaCerts.DevIntermediatesCerts, CaCerts.DevRoots);
+            issuedBy(CaCerts.TsaServerCertificates.Concat(CaCerts.TsaVerificationCertificates).Concat(CaCerts.OtherVerificationCertificates).ToList(), CaCerts.ProdIntermediateCerts);
+            issuedBy(CaCerts.TestTsaServerCertificates.Concat(CaCerts.TestTsaVerificationCertificates).Concat(CaCerts.TestOtherVerificationCertificates).ToList(), CaCerts.TestIntermediateCerts);
         }
     }
 }

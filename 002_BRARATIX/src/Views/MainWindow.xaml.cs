@@ -28,7 +28,7 @@ namespace BRARATIX.Views
             DataContext = new MainWindowVM(this);
             // The window opens on root certificates, so that menu item is marked selected to
             // match.
-            RootFrame.Navigate(new CaCertsView(showRoots: true));
+            RootFrame.Navigate(UserControlViewObjects[0] = new CaCertsView(showRoots: true));
             RootCertsView.IsSelected = true;
         }
 

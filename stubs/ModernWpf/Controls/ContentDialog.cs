@@ -46,7 +46,7 @@ namespace ModernWpf.Controls
                 MaxWidth = 548,
                 Padding = new Thickness(24),
             };
-            if (owner != null && owner.IsLoaded)
+            if (owner != null && owner.IsVisible)
             {
                 _window.Owner = owner;
                 _window.WindowStartupLocation = WindowStartupLocation.CenterOwner;
