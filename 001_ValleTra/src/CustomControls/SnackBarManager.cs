@@ -156,8 +156,8 @@ public class SnackBarManager
 
     /// <summary>
     /// Also runs as a SnackBarDisappear handler, so each finished bar pulls the next entry. An
-    /// empty queue does nothing. An entry with a null Parent is dropped without showing the one
-    /// after it.
+    /// empty queue does nothing. An entry with a null Parent is dropped and the one after it is
+    /// shown.
     /// </summary>
     public static void ShowSnackBar()
     {
@@ -170,6 +170,7 @@ public class SnackBarManager
 
         if (currentDisplaySettings.Parent == null)
         {
+            ShowSnackBar();
             return;
         }
 

@@ -17,6 +17,7 @@ public partial class ThemeSwitch : UserControl
         DataContext = this;
         InitializeComponent();
         Loaded += ThemeSwitch_Loaded;
+        Unloaded += (s, e) => ThemeChanged -= ThemeSwitch_ThemeChanged;
         ThemeChanged += ThemeSwitch_ThemeChanged;
     }
 
@@ -31,13 +32,17 @@ public partial class ThemeSwitch : UserControl
     }
 
     /// <summary>
-    /// The event is static and every instance subscribes in its constructor, so toggling one switch
-    /// updates all of them.
+    /// The event is static and every loaded instance is subscribed, so toggling one switch updates
+    /// all of them. Unloaded unsubscribes, so a closed window's switch is not kept alive.
     /// </summary>
     public static event OnThemeChanged ThemeChanged;
 
     private void ThemeSwitch_Loaded(object sender, RoutedEventArgs e)
     {
+        // Subscribes again after an Unloaded; removing first keeps a single subscription.
+        ThemeChanged -= ThemeSwitch_ThemeChanged;
+        ThemeChanged += ThemeSwitch_ThemeChanged;
+
         if (DesignerProperties.GetIsInDesignMode(this))
         {
             return;

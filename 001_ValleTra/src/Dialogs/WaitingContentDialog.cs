@@ -34,11 +34,18 @@ namespace ValleTra.Dialogs
                 // Loaded handler.
                 _loadTask = new TaskCompletionSource<ContentDialogResult>(TaskCreationOptions.RunContinuationsAsynchronously);
                 MsgDialogs.SetOpen(this);
-                // Not awaited: the close result is dropped, and only the load signal is returned.
-                base.ShowAsync();
+                // Not awaited: the close result is dropped, and only the load signal is returned. A
+                // fault of the show ends the load task with it and unregisters the dialog.
+                var loadTask = _loadTask;
+                base.ShowAsync().ContinueWith(t =>
+                {
+                    MsgDialogs.SetClose();
+                    loadTask.TrySetException(t.Exception.InnerExceptions);
+                }, TaskContinuationOptions.OnlyOnFaulted | TaskContinuationOptions.ExecuteSynchronously);
             }
             catch (System.Exception ex)
             {
+                MsgDialogs.SetClose();
                 _loadTask.TrySetException(ex);
             }
 
