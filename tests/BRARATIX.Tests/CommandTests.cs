@@ -1,3 +1,4 @@
+using System.Security.Cryptography;
 using System.Threading;
 using System.Threading.Tasks;
 using BRARATIX.Commands;
@@ -19,6 +20,15 @@ namespace BRARATIX.Tests
 
             action.SetResult();
             Assert.True(SpinWait.SpinUntil(() => command.CanExecute(null), 5000));
+        }
+
+        [Fact]
+        public void RefreshCommandIsEnabledAgainAfterItsActionFails()
+        {
+            var command = new RelayCommandAsync(() => Task.FromException(new CryptographicException()));
+
+            command.Execute(null);
+            Assert.True(command.CanExecute(null));
         }
     }
 }

@@ -142,7 +142,11 @@ namespace BRARATIX.ViewModels
 
 		private async Task getCertsAsync()
 		{
+			var roots = this.roots;
 			var res = await getCertsPreviewAsync();
+			// A newer environment has started its own reload, which fills the list.
+			if (roots != this.roots)
+				return;
 				Certs.Clear();
 				foreach (var cert in res)
 					Certs.Add(cert);

@@ -113,6 +113,7 @@ namespace BRARATIX.ViewModels
         private async Task getCertsAsync()
         {
             var getCertsTasks = new List<Task<IOtherVerificationCertificate>>();
+            var lastCerts = LastCerts;
 
             foreach (var cert in LastCerts)
             {
@@ -120,6 +121,12 @@ namespace BRARATIX.ViewModels
             }
 
             IOtherVerificationCertificate[] results = await Task.WhenAll(getCertsTasks);
+
+            // A newer selection has started its own reload, which fills the list.
+            if (lastCerts != LastCerts)
+            {
+                return;
+            }
 
             // Cleared only after all models are built, so the old list stays visible until the new
             // one is ready; an empty source leaves an empty list.

@@ -87,6 +87,7 @@ namespace BRARATIX.ViewModels
         {
             var getCertsTasks = new List<Task<IUserCertificate>>();
 
+            var enviroment = EnviromentType;
             var caCert = EnviromentType == CertsEnviromentType.ProdCerts ? CaCerts.ProdIntermediateCerts : CaCerts.TestIntermediateCerts;
             // The intermediate set follows EnviromentType as read before this await.
             var certs = await X509Utils.GetUsersCertificate2CollectionAsync(caCert);
@@ -96,6 +97,12 @@ namespace BRARATIX.ViewModels
             }
 
             IUserCertificate[] userCerts = await Task.WhenAll(getCertsTasks);
+
+            // A newer environment has started its own reload, which fills the list.
+            if (enviroment != EnviromentType)
+            {
+                return;
+            }
 
             // Cleared only after every model is built, so the list never shows a partial result.
             Certs.Clear();
