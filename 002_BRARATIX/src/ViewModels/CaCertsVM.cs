@@ -47,12 +47,12 @@ namespace BRARATIX.ViewModels
 			
 			ChangeCertsTypeCommand = new CaCerts_ChangeCertsTypeCommandAsync(this);
 			InstallUninstallCertCommand = new InstallUninstallCertCommandAsync(this);
-			RefreshCommand = new RelayCommandAsync(new Func<Task>(RefreshAsync));
+			RefreshCommand = new RelayCommandAsync(RefreshAsync);
 			SaveCertCommand = new SaveCertCommand(this);
 			// Not awaited, so the list fills after the constructor returns.
 			RefreshAsync().ConfigureAwait(false);
-			Events.MainWindow_KeyDownEvent += new EventHandler<KeyEventArgs>(KeyDownEvent);
-			Events.MainWindow_KeyUpEvent += new EventHandler<KeyEventArgs>(KeyUpEvent);
+			Events.MainWindow_KeyDownEvent += KeyDownEvent;
+			Events.MainWindow_KeyUpEvent += KeyUpEvent;
 		}
 
 		public ICommand ChangeCertsTypeCommand { get; set; }
@@ -168,7 +168,7 @@ namespace BRARATIX.ViewModels
 					{
 						return (new RootCertificateModel(cert)
 						{
-							IsInstalled = new bool?(X509Utils.IsCaCertInstalled(cert, installedCerts))
+							IsInstalled = X509Utils.IsCaCertInstalled(cert, installedCerts)
 						}) as DorteLorCertificate;
 					}));
 				}
@@ -190,7 +190,7 @@ namespace BRARATIX.ViewModels
 					{
 						return (new IntermediateCertificateModel(cert)
 						{
-							IsInstalled = new bool?(X509Utils.IsCaCertInstalled(cert, installedCerts))
+							IsInstalled = X509Utils.IsCaCertInstalled(cert, installedCerts)
 						}) as DorteLorCertificate;
 					}));
 				}
@@ -213,7 +213,7 @@ namespace BRARATIX.ViewModels
 				{
 					this.Certs.Add(new RootCertificateModel(cert)
 					{
-						IsInstalled = new bool?(X509Utils.IsCaCertInstalled(cert, installedCerts))
+						IsInstalled = X509Utils.IsCaCertInstalled(cert, installedCerts)
 					});
 				}
 			}
@@ -230,7 +230,7 @@ namespace BRARATIX.ViewModels
 				{
 					this.Certs.Add(new IntermediateCertificateModel(cert)
 					{
-						IsInstalled = new bool?(X509Utils.IsCaCertInstalled(cert, installedCerts))
+						IsInstalled = X509Utils.IsCaCertInstalled(cert, installedCerts)
 					});
 				}
 			}
