@@ -53,9 +53,9 @@ namespace ValleTra.Utils
                 }
             }
 
-            if (value is StyleableString tup)
+            if (value is StyleableString ss)
             {
-                return tup;
+                return ss;
             }
 
             // The base implementation throws for types it cannot convert.

@@ -9,17 +9,17 @@ namespace BRARATIX.Commands
     /// </summary>
     public class ChangeCertsEnvironmentTypeCommand : ICommand
     {
-        private readonly OtherCertsVM vm;
-        private readonly UserCertsVM _vm;
+        private readonly OtherCertsVM otherCertsVM;
+        private readonly UserCertsVM userCertsVM;
 
         public ChangeCertsEnvironmentTypeCommand(OtherCertsVM vm)
         {
-            this.vm = vm;
+            otherCertsVM = vm;
         }
 
         public ChangeCertsEnvironmentTypeCommand(UserCertsVM vm)
         {
-            _vm = vm;
+            userCertsVM = vm;
         }
 
         public event EventHandler CanExecuteChanged;
@@ -34,13 +34,13 @@ namespace BRARATIX.Commands
 
         public void Execute(object parameter)
         {
-            if (vm != null)
+            if (otherCertsVM != null)
             {
-                vm.ChangeEnviroment();
+                otherCertsVM.ChangeEnviroment();
             }
-            if (_vm != null)
+            if (userCertsVM != null)
             {
-                _vm.ChangeEnviroment();
+                userCertsVM.ChangeEnviroment();
             }
         }
     }

@@ -19,10 +19,10 @@ namespace System.Security.Cryptography.X509Certificates
         /// </summary>
         private static X509Certificate2Collection getCertificate2Collection(StoreName storeName, StoreLocation storeLocation)
         {
-            X509Store my = new X509Store(storeName, storeLocation);
-            my.Open(OpenFlags.ReadOnly);
-            X509Certificate2Collection certCollection = my.Certificates;
-            my.Close();
+            X509Store store = new X509Store(storeName, storeLocation);
+            store.Open(OpenFlags.ReadOnly);
+            X509Certificate2Collection certCollection = store.Certificates;
+            store.Close();
             return certCollection;
         }
 
